@@ -207,8 +207,8 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
             if (welcomeModel[0].ImageFileName.Replace(" ", "_").Trim() != "" && welcomeModel[0].ImageFileName.Replace(" ", "_").Trim() != null) //have file to show
             {
                 picture1.InnerHtml = "<img src='../" + FolderName + "/" +
-                    welcomeModel[0].ImageFileName.Replace(" ", "_").Trim() + "' height='100px' width='100px' style='border-style: none' />";
-                showImageName.InnerHtml = welcomeModel[0].ImageFileName.Replace(" ", "_").Trim() +
+                    HttpUtility.HtmlEncode(welcomeModel[0].ImageFileName.Replace(" ", "_").Trim()) + "' height='100px' width='100px' style='border-style: none' />";
+                showImageName.InnerHtml = HttpUtility.HtmlEncode(welcomeModel[0].ImageFileName.Replace(" ", "_").Trim()) +
                     "&nbsp;<a href='addWelcomeImage.aspx?page=edit&productLevelId=" + welcomeModel[0].ProductLevelID +
                     "&id=" + welcomeModel[0].WelcomeImageID + "&clearpic=1'><img src='../images/icon_close.png' height='25px' width='25px' style='border-style: none' /></a>";
             }
@@ -276,7 +276,7 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
             else
             {
                 int nameEnd = showImageName.InnerHtml.IndexOf("&nbsp;");
-                imageFileName = nameEnd >= 0 ? showImageName.InnerHtml.Substring(0, nameEnd) : "";
+                imageFileName = nameEnd >= 0 ? HttpUtility.HtmlDecode(showImageName.InnerHtml.Substring(0, nameEnd)) : "";
             }
         }
 

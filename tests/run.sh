@@ -23,7 +23,7 @@ post() {
 
 sql "DELETE FROM welcomeimage WHERE ProductLevelID = $level; DELETE FROM products WHERE ProductLevelID = $level;
     INSERT INTO products VALUES (9001, $level, 'Coffee'), (9002, $level, 'Tea'), (9003, $level, 'Cake')"
-rm -f $saved/test_pic.png $saved/notes.txt
+rm -f $saved/test_pic.png $saved/notes.txt "$saved/a<b>.png"
 id=$(( $(sql "SELECT IFNULL(MAX(WelcomeImageID), 0) FROM welcomeimage") + 1 ))
 
 page=$(curl -s "$site/addWelcomeImage.aspx?page=add&productLevelId=$level")
@@ -50,6 +50,13 @@ ok "edit without a picture says so" has "$(curl -s "$site/addWelcomeImage.aspx?p
 post "page=add&productLevelId=$level" --form-string txtWelcomeImageID=$((id + 1)) --form-string txtItemOrder=1 \
     -F "txtImageLink1=@README.md;filename=notes.txt" > /dev/null
 ok "a non-image upload is neither stored nor saved" [ "$(row $((id + 1)))" = "	1	" -a ! -e $saved/notes.txt ]
+
+post "page=add&productLevelId=$level" --form-string txtWelcomeImageID=$((id + 2)) --form-string txtItemOrder=2 \
+    -F "txtImageLink1=@src/images/icon_close.png;filename=a<b>.png" > /dev/null
+post "page=edit&productLevelId=$level&id=$((id + 2))" --form-string txtItemOrder=2 > /dev/null
+ok "a file name with markup is shown encoded and kept on edit" has "$(row $((id + 2)))
+$(curl -s "$site/addWelcomeImage.aspx?page=edit&productLevelId=$level&id=$((id + 2))")$(curl -s "$site/listWelcomeImage.aspx?productLevelId=$level")" \
+    '^	2	a<b>\.png$' '"showImageName">a&lt;b&gt;\.png&nbsp;' '<td>a&lt;b&gt;\.png</td>'
 
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
