@@ -265,6 +265,8 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
         }
         if (txtImageLink1.HasFile && imageFileName != "")
         {
+            if (File.Exists(dir + "/" + imageFileName)) // keep the picture that another record may show
+                imageFileName = welcomeImageID + "_" + imageFileName;
             txtImageLink1.SaveAs(dir + "/" + imageFileName);
         }
         if (page == "edit" && imageFileName == "") // edit, don't select new file
