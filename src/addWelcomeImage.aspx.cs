@@ -69,11 +69,8 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
 
     protected void connectDB()
     {
-        string DBServer = "";
-        string DBName = "";
-
-        DBServer = System.Web.Configuration.WebConfigurationManager.AppSettings["DBServer"].ToString();
-        DBName = System.Web.Configuration.WebConfigurationManager.AppSettings["DBName"].ToString();
+        string DBServer = System.Web.Configuration.WebConfigurationManager.AppSettings["DBServer"].ToString();
+        string DBName = System.Web.Configuration.WebConfigurationManager.AppSettings["DBName"].ToString();
         conn = db.EstablishConnection(DBServer, DBName);
     }
 
@@ -88,7 +85,6 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
 
         if (Session["LangID"] != null)
         {
-            int LangID = Convert.ToInt32(Session["LangID"]);
             connectDB();
             callLanguageXml();
 
@@ -100,7 +96,7 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
 
                 if (Request.QueryString.Get("page") != null)
                 {
-                    page = Request.QueryString.Get("page").ToString();
+                    page = Request.QueryString.Get("page");
                 }
 
                 if (page == "edit")
@@ -152,12 +148,10 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
 
     protected void createChkListMenu(string page, int id, int productLevelId)
     {
-        List<ClsProductsModel> productModel = new List<ClsProductsModel>();
+        List<ClsProductsModel> productModel = productService.getProductsByProductLevelID(db, conn, productLevelId);
         List<ClsWelcomeImageModel> welcomeModel = new List<ClsWelcomeImageModel>();
 
         string[] prodIDArray = null;
-
-        productModel = productService.getProductsByProductLevelID(db, conn, productLevelId);
 
         for (int i = 0; i < productModel.Count; i++)
         {
@@ -239,7 +233,7 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
 
         if (Request.QueryString.Get("page") != null)
         {
-            page = Request.QueryString.Get("page").ToString();
+            page = Request.QueryString.Get("page");
         }
 
         string welcomeImageID = ""; // (hidden) welcomeImageID
@@ -252,7 +246,7 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
 
         if (Request.QueryString.Get("productLevelId") != null)
         {
-            productLevelId = Request.QueryString.Get("productLevelId").ToString();
+            productLevelId = Request.QueryString.Get("productLevelId");
         }
 
         welcomeImageID = txtWelcomeImageID.Text;
@@ -322,17 +316,13 @@ public class WelcomeImage_addWelcomeImage : System.Web.UI.Page, System.Web.Sessi
 
     protected void callLanguageXml()
     {
-        string langXMl = null;
-        string appPath = null;
         int langID = Convert.ToInt32(Session["LangID"]);
 
-        langXMl = "Language05.xml";
-        appPath = Request.PhysicalApplicationPath;
+        string langXml = "Language05.xml";
+        string appPath = Request.PhysicalApplicationPath;
         appPath += @"\Resources\";
-        appPath += langXMl;
-        List<Language_Data> langData = new List<Language_Data>();
-
-        langData = pRoMiSeLanguage.pRoMiSeLanguage.ListLangInfo(40013, -1, -1, langID
+        appPath += langXml;
+        List<Language_Data> langData = pRoMiSeLanguage.pRoMiSeLanguage.ListLangInfo(40013, -1, -1, langID
                     , appPath);
 
         btnSubmit.Text = langData[0].Lang;//SaveData
